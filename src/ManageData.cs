@@ -20,6 +20,8 @@ public class ManageData : MonoBehaviour {
 	public int EnableSound=1;
 	
 	public int FoodType = 1;
+	public enum MapState { LOCK = 0, PLAY = 1 }
+	public enum LevelState { FRONT = 1 }
 	public class LevlelData {
 		public string LevelName;
 		public int Type;

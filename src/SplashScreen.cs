@@ -1,0 +1,24 @@
+using UnityEngine;
+
+/// <summary>
+/// Fades the screen out over a short fixed time, then loads levelToLoad.
+/// </summary>
+public class SplashScreen : MonoBehaviour {
+	public string levelToLoad;
+	float fadeTime = 0.5f;
+	float fade = -1;
+	
+	public void StartFade() {
+		fade = 0;
+	}
+	
+	void Update () {
+		if(fade >= 0) {
+			fade += Time.deltaTime;
+			if(fade >= fadeTime) {
+				fade = -1;
+				Application.LoadLevel(levelToLoad);
+			}
+		}
+	}
+}
