@@ -76,13 +76,13 @@ public class Player
                 Touch(TouchPhase.Ended, new Vector2(s.x + dx, s.y), 0);
                 return;
             case "move":
-                GameObject body = Named(w[1]);
+                GameObject body = Named(string.Join(" ", w, 1, w.Length - 3));
                 if (body == null) return;
-                body.transform.position = new Vector3(Num(w[2]), Num(w[3]), body.transform.position.z);
+                body.transform.position = new Vector3(Num(w[w.Length - 2]), Num(w[w.Length - 1]), body.transform.position.z);
                 World.CheckContacts();
                 return;
             case "show":
-                GameObject go = Named(w[1]);
+                GameObject go = Named(string.Join(" ", w, 1, w.Length - 1));
                 if (go != null) Show(go);
                 return;
             case "gizmos":
@@ -110,10 +110,11 @@ public class Player
     Vector2? Point(string[] w)
     {
         Vector3 p;
-        if (w.Length >= 3) p = new Vector3(Num(w[1]), Num(w[2]), 0);
+        float x;
+        if (w.Length == 3 && float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)) p = new Vector3(x, Num(w[2]), 0);
         else
         {
-            GameObject go = Named(w[1]);
+            GameObject go = Named(string.Join(" ", w, 1, w.Length - 1));
             if (go == null) return null;
             p = go.transform.position;
         }
@@ -149,7 +150,8 @@ public class Player
                 BindingFlags f = BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly;
                 foreach (FieldInfo fi in k.GetFields(f)) fields += " " + fi.Name + "=" + Format(fi.GetValue(c));
                 if (engine)
-                    foreach (PropertyInfo pi in k.GetProperties(f)) fields += " " + pi.Name + "=" + Format(pi.GetValue(c));
+                    foreach (PropertyInfo pi in k.GetProperties(f))
+                        if (pi.PropertyType != typeof(Bounds)) fields += " " + pi.Name + "=" + Format(pi.GetValue(c));
             }
             World.Out.WriteLine("  " + c.GetType().Name + fields);
         }

@@ -24,6 +24,9 @@ public static partial class Scenes
         World.Scenes.Clear();
         World.Scenes["splash"] = Splash;
         World.Scenes["start"] = StartMenuScene;
+        World.Scenes["biglevel"] = BigLevel;
+        World.Scenes["smalllevel"] = SmallLevel;
+        World.Scenes["intro"] = IntroScene;
     }
 
     static int Index(string name)

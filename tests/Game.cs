@@ -64,9 +64,10 @@ public sealed class Game : IDisposable
 
     public static ManageData Data { get { return Get<ManageData>("MapData"); } }
 
-    public static string SpriteOf(string name)
+    public static string SpriteOf(string name) { return SpriteOf(Get<exSprite>(name).gameObject); }
+    public static string SpriteOf(GameObject go)
     {
-        exSprite sp = Get<exSprite>(name);
+        exSprite sp = go.GetComponent<exSprite>();
         return sp.atlas.names[sp.index];
     }
 
