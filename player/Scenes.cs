@@ -27,6 +27,8 @@ public static partial class Scenes
         World.Scenes["biglevel"] = BigLevel;
         World.Scenes["smalllevel"] = SmallLevel;
         World.Scenes["intro"] = IntroScene;
+        World.Scenes["level"] = ResultScene;
+        for (int i = 1; i <= 36; i++) World.Scenes["sce" + i] = SampleLevel;
     }
 
     static int Index(string name)

@@ -9,7 +9,10 @@ public class SplashScreen : MonoBehaviour {
 	float fade = -1;
 	
 	public void StartFade() {
-		fade = 0;
+		// A fade already running goes on; callers may ask again every frame.
+		if(fade < 0) {
+			fade = 0;
+		}
 	}
 	
 	void Update () {

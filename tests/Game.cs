@@ -16,12 +16,12 @@ public sealed class Game : IDisposable
     readonly Player player;
     bool quit;
 
-    public Game(string prefs = null, int width = 480, int seed = 1)
+    public Game(string prefs = null, int width = 480, int seed = 1, int height = 854)
     {
         Prefs = prefs ?? Path.GetTempFileName();
         World.Out = output;
         UnityEngine.Random.seed = seed;
-        player = new Player(Prefs, width, 854);
+        player = new Player(Prefs, width, height);
         player.Start();
     }
 
@@ -32,6 +32,8 @@ public sealed class Game : IDisposable
         foreach (string line in commands.Split('\n')) player.Command(line);
         return output.ToString().Substring(from);
     }
+
+    public string Frames(int n) { return Run("wait " + (n / 30.0).ToString(System.Globalization.CultureInfo.InvariantCulture)); }
 
     public string Log { get { return output.ToString(); } }
 
