@@ -40,7 +40,12 @@ public class Player
     {
         int hash = line.IndexOf('#');
         string[] w = (hash >= 0 ? line.Substring(0, hash) : line).Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-        if (w.Length > 0) Command(w);
+        if (w.Length == 0) return;
+        try { Command(w); }
+        catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentOutOfRangeException)
+        {
+            World.Out.WriteLine("bad command: " + line.Trim());
+        }
     }
 
     static float Num(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
