@@ -10,12 +10,13 @@ public static partial class Scenes
         return World.Prefab(go);
     }
 
-    static GameObject Body(string name, float x, float y, float w, float h, GameObject parent, int layer = 0)
+    // A body with its collider (of that size), or, for a wheel, without.
+    static GameObject Body(string name, float x, float y, float w, float h, GameObject parent, int layer = 0, bool box = true)
     {
         GameObject go = Obj(name, x, y, 0, parent);
         Sprite(go, name.ToLower(), w);
         go.AddComponent<Rigidbody>();
-        if (name != "Wheel") Box(go, w, h, layer);
+        if (box) Box(go, w, h, layer);
         return go;
     }
 
@@ -89,7 +90,7 @@ public static partial class Scenes
         GameObject sphere = Body("Sphere", 100, 160, 40, 40, phi, 8);
         Piece<Shpere>(sphere, bomb, 2);
         Body("Stone", -180, 0, 30, 30, phi);
-        GameObject wheel = Body("Wheel", 180, -100, 50, 50, phi);
+        GameObject wheel = Body("Wheel", 180, -100, 50, 50, phi, 0, false);
         wheel.AddComponent<WheelCollider>().size = new Vector3(50, 50, 10);
         wheel.AddComponent<WheelControl>();
 

@@ -38,7 +38,7 @@ namespace UnityEngine
         internal override Component CloneComponent()
         {
             Renderer r = (Renderer)base.CloneComponent();
-            r.materials = Array.ConvertAll(materials, m => (Material)((object)m == null ? null : new Material { mainTexture = m.mainTexture, shader = m.shader, color = m.color }));
+            r.materials = Array.ConvertAll(materials, m => m == null ? null : new Material { mainTexture = m.mainTexture, shader = m.shader, color = m.color });
             return r;
         }
     }
