@@ -97,11 +97,11 @@ public class Player
         World.Out.WriteLine("unknown command " + w[0]);
     }
 
+    // A frame with the held touch, if any.
     void Frame()
     {
-        if (held != null) Input.SetTouch(TouchPhase.Stationary, held.Value, 0);
-        World.Frame();
-        Input.Clear();
+        if (held != null) Touch(TouchPhase.Stationary, held.Value, 0);
+        else World.Frame();
     }
 
     void Touch(TouchPhase phase, Vector2 at, float dx)
