@@ -37,7 +37,7 @@ public static partial class Scenes
         {
             GameObject sel = Obj("MapSel" + (i + 1), 380 * i, 0, 0, strip);
             Box(sel, 300, 400);
-            sel.AddComponent<Renderer>().material.mainTexture = Tex("sel" + (i + 1));
+            sel.AddComponent<Renderer>().material.mainTexture = Tex("map" + (i + 1));
             SelClick sc = sel.AddComponent<SelClick>();
             sc.MapIndex = i;
             sc.txtMap = Tex("map" + (i + 1));

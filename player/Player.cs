@@ -33,8 +33,9 @@ public class Player
 
     public void Start() { World.Load("splash"); }
 
-    // At the end of its input the player quits as Unity does: every object is destroyed.
-    public void Quit() { World.Quit(); }
+    // At the end of its input the player quits as a phone does, from a running frame: one frame
+    // runs, then every object is destroyed.
+    public void Quit() { Frame(); World.Quit(); }
 
     public void Command(string line)
     {
@@ -128,9 +129,16 @@ public class Player
         return new Vector2(p.x - c.x + Screen.width / 2f, p.y - c.y + Screen.height / 2f);
     }
 
+    // NAME, or a path PARENT/CHILD as Unity's Find takes one.
     static GameObject Named(string name)
     {
-        GameObject go = GameObject.Find(name) ?? World.Objects.FirstOrDefault(o => o.name == name);
+        string[] path = name.Split('/');
+        GameObject go = GameObject.Find(path[0]) ?? World.Objects.FirstOrDefault(o => o.name == path[0]);
+        for (int i = 1; i < path.Length && go != null; i++)
+        {
+            Transform child = go.transform.Find(path[i]);
+            go = child == null ? null : child.gameObject;
+        }
         if (go == null) World.Out.WriteLine("no object " + name);
         return go;
     }
@@ -141,7 +149,8 @@ public class Player
         string line = go.name + " active=" + go.active + " position=" + t.position + " scale=" + t.localScale
             + " rotation=" + t.rotation.z.ToString("F4", CultureInfo.InvariantCulture);
         exSprite sprite = go.GetComponent<exSprite>();
-        if (sprite != null) line += " sprite=" + (sprite.index >= 0 && sprite.atlas != null ? sprite.atlas.names[sprite.index] : "none");
+        if (sprite != null) line += " sprite=" + (sprite.index >= 0 && sprite.atlas != null ? sprite.atlas.names[sprite.index] : "none")
+            + " width=" + Format(sprite.width);
         exSpriteAnimation anim = go.GetComponent<exSpriteAnimation>();
         if (anim != null) line += " clip=" + (anim.clipPlaying ?? "none");
         World.Out.WriteLine(line);

@@ -14,12 +14,9 @@ public static partial class Scenes
         atlas = new exAtlas();
         foreach (string prefix in new[] { "nums1_", "nums2_", "nums3_", "nums4_" })
             for (int d = 0; d < 10; d++) atlas.names.Add(prefix + d);
-        foreach (string n in new[] { "food1", "food2", "food3", "ms_level_map1", "ms_level_map2", "ms_level_map3",
-            "com_btn_next_down", "com_btn_next_up", "com_btn_skip_down", "com_btn_skip_up",
-            "info_btn_menu_down", "info_btn_menu_up", "info_btn_retry_down", "info_btn_retry_up",
-            "lcf_btn_menu_down", "lcf_btn_menu_up", "lcf_btn_next_down", "lcf_btn_retry_down", "lcf_panel_failed",
-            "m_btn_BGM_down", "m_btn_BGM_up", "m_btn_exit_up", "m_btn_moregame_up", "m_btn_playgame_up",
-            "m_btn_share_up", "m_btn_soundeffect_down", "m_btn_soundeffect_up", "ms_btn_back_down", "ms_btn_back_up" })
+        foreach (string n in new[] { "food1", "food2", "food3", "ms_level_map2", "ms_level_map3", "com_btn_next_down",
+            "com_btn_skip_down", "info_btn_menu_down", "info_btn_retry_down", "lcf_panel_failed", "m_btn_BGM_down",
+            "m_btn_soundeffect_down", "ms_btn_back_down" })
             atlas.names.Add(n);
         World.Scenes.Clear();
         World.Scenes["splash"] = Splash;

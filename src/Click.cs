@@ -54,8 +54,8 @@ public class Click : MonoBehaviour {
 		}
 		data=GameObject.Find("ManSound");
 		sd=(Sound)data.GetComponent(typeof(Sound));
-		// The background loop stops only when the menu button is released; replaying reloads the
-		// scene without stopping it.
+		// The background loop stops when the menu or the replay button is released, before the
+		// scene is left.
 		sd.PlaySource("scebg",true,2);
 		StartLeaf();
 	}
@@ -198,6 +198,7 @@ public class Click : MonoBehaviour {
 						exSprite sp=(exSprite)hitt.transform.gameObject.GetComponent(typeof(exSprite));
 						int num=sp.atlas.GetIndexByName("info_btn_retry_down");
 						sp.SetSprite(sp.atlas,num,false);
+						sd.StopPlay("scebg");
 						Application.LoadLevel(Application.loadedLevelName);
 					}
 				}

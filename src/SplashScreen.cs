@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Fades the screen out over a short fixed time, then loads levelToLoad.
+/// Waits out a short fade (nothing is drawn here), then loads levelToLoad.
 /// </summary>
 public class SplashScreen : MonoBehaviour {
 	public string levelToLoad;

@@ -35,16 +35,10 @@ namespace UnityEngine
     {
         public Material[] materials = { new Material() };
         public Material material { get { return materials[0]; } set { materials[0] = value; } }
-        internal override Component CloneComponent()
-        {
-            Renderer r = (Renderer)base.CloneComponent();
-            r.materials = Array.ConvertAll(materials, m => m == null ? null : new Material { mainTexture = m.mainTexture, shader = m.shader, color = m.color });
-            return r;
-        }
     }
 
     [Flags]
-    public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64 }
+    public enum RigidbodyConstraints { FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32 }
 
     public class Rigidbody : Component
     {

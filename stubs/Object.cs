@@ -30,8 +30,7 @@ namespace UnityEngine
         public static void DestroyObject(Object obj) { World.RequestDestroy(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject ?? ((Component)target).gameObject;
-            go.persistent = true;
+            ((Component)target).gameObject.persistent = true;
         }
     }
 
@@ -44,7 +43,6 @@ namespace UnityEngine
         public Renderer renderer { get { return gameObject.renderer; } }
         public Camera camera { get { return gameObject.camera; } }
         public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
-        public Collider collider { get { return gameObject.collider; } }
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         internal virtual Component CloneComponent()
         {
@@ -137,11 +135,7 @@ namespace UnityEngine
         }
         static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
 
-        public Quaternion rotation
-        {
-            get { return Quaternion.AboutZ(angle); }
-            set { angle = (float)(2 * Math.Atan2(value.z, value.w) * 180 / Math.PI); }
-        }
+        public Quaternion rotation { get { return Quaternion.AboutZ(angle); } }
 
         public Transform parent
         {

@@ -36,7 +36,6 @@ namespace UnityEngine
 
         static void Set(string key, string type, string value)
         {
-            Values.Remove(key + ":" + (type == "int" ? "string" : "int"));
             Values[key + ":" + type] = value;
             List<string> lines = new List<string>();
             foreach (KeyValuePair<string, string> kv in Values) lines.Add(kv.Key + "=" + kv.Value);

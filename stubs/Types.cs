@@ -28,7 +28,7 @@ namespace UnityEngine
 
     public struct Quaternion
     {
-        public float x, y, z, w;
+        public float z, w;
         internal static Quaternion AboutZ(float degrees)
         {
             double half = degrees * Math.PI / 360;
@@ -90,7 +90,7 @@ namespace UnityEngine
         static System.Random source = new System.Random();
         public static int seed { set { source = new System.Random(value); } }
         // The maximum is excluded, as in Unity.
-        public static int Range(int min, int max) { return min >= max ? min : source.Next(min, max); }
+        public static int Range(int min, int max) { return source.Next(min, max); }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

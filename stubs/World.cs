@@ -235,13 +235,12 @@ namespace UnityEngine
         public static int height = 854;
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
 
     public struct Touch
     {
         public TouchPhase phase;
         public Vector2 deltaPosition;
-        public Vector2 position;
     }
 
     // A touch drives both the touch API and the mouse API, as on a phone.
@@ -259,7 +258,6 @@ namespace UnityEngine
         {
             Touch t = new Touch();
             t.phase = phase;
-            t.position = position;
             t.deltaPosition = new Vector2(dx, 0);
             touch = t;
             mousePosition = new Vector3(position.x, position.y, 0);

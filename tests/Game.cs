@@ -49,11 +49,13 @@ public sealed class Game : IDisposable
         File.WriteAllLines(prefs, all);
     }
 
+    // Quits as the player does at the end of its input; no script may have thrown.
     public string Quit()
     {
         int from = output.GetStringBuilder().Length;
         if (!quit) player.Quit();
         quit = true;
+        Assert.DoesNotMatch("(^|\n)exception ", output.ToString());
         return output.ToString().Substring(from);
     }
 

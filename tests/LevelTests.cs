@@ -180,6 +180,20 @@ public class LevelTests
         }
     }
 
+    [Fact]
+    public void ProgressIsKeptForTheNextRun()
+    {
+        string prefs;
+        using (Game g = Playing()) { g.Run("wait 1\nmove Food1 0 -240\nmove Food2 0 -240\nwait 0.1"); prefs = g.Prefs; }
+        using (Game g = new Game(prefs))
+        {
+            string o = g.Run("wait 1\ntap boxplay\nwait 0.1\ntap MapSel1\nwait 0.1\nshow Level2/LevelRank\nshow Level4\nshow Level5");
+            Assert.Contains("LevelRank active=True position=(-50.0, 160.0, -1.0) scale=(1.0, 1.0, 1.0) rotation=0.0000 sprite=ms_star_3", o);
+            Assert.Contains("sprite=ms_level_4_up", o);
+            Assert.Contains("sprite=ms_level_lock", o);
+        }
+    }
+
     // Ends the level the given frames after it started: one food lost to the enemy, one eaten.
     static void EndAfter(Game g, int frames)
     {
@@ -258,7 +272,7 @@ public class LevelTests
         {
             g.Run("down ReplayButton\nwait 0.1");
             Assert.Equal("info_btn_retry_down", Game.SpriteOf("ReplayButton"));
-            Assert.Contains("scene sce2", g.Run("up"));
+            Assert.Matches("sound stop scebg[\\s\\S]*scene sce2", g.Run("up"));
         }
     }
 

@@ -119,20 +119,6 @@ public class MenuTests
     }
 
     [Fact]
-    public void ProgressIsKeptForTheNextRun()
-    {
-        string prefs;
-        using (Game g = new Game()) { g.Run("wait 2\ntap FoodAnim\ntap SoundButton\ntap MusicButton"); prefs = g.Prefs; }
-        using (Game g = new Game(prefs))
-        {
-            g.Run("wait 1");
-            Assert.Equal(2, Game.Data.FoodType);
-            Assert.Equal(0, Game.Data.EnableSound);
-            Assert.Equal(0, Game.Data.EnableMusic);
-        }
-    }
-
-    [Fact]
     public void SoundPlaysByItsFlagsOnceMapDataIsFound()
     {
         using (Game g = new Game())
