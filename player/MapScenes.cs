@@ -37,10 +37,11 @@ public static partial class Scenes
         {
             GameObject sel = Obj("MapSel" + (i + 1), 380 * i, 0, 0, strip);
             Box(sel, 300, 400);
-            sel.AddComponent<Renderer>().material.mainTexture = Tex("map" + (i + 1));
+            Texture map = Tex("map" + (i + 1));
+            sel.AddComponent<Renderer>().material.mainTexture = map;
             SelClick sc = sel.AddComponent<SelClick>();
             sc.MapIndex = i;
-            sc.txtMap = Tex("map" + (i + 1));
+            sc.txtMap = map;
             if (i == 1 || i == 2)
             {
                 GameObject lk = Obj("Lock" + (i + 1), 380 * i, 0, -1, strip);
