@@ -79,8 +79,8 @@ public class Click : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	
-		// Retry path when MapData was missing at Start; here the level is shown zero-based and
-		// unpadded, unlike Start.
+		// Retry path when MapData was missing at Start; the level is shown one-based and
+		// zero-padded, as Start shows it.
 		if(gd==null){
 			GameObject data=GameObject.Find("MapData");
 			// gd stays null until MapData exists, so this search repeats every frame.
@@ -90,7 +90,7 @@ public class Click : MonoBehaviour {
 			}
 			else{
 				gd=(ManageData)data.GetComponent(typeof(ManageData));
-				string	numt=string.Format("{0}",gd.CurrentLevel);
+				string	numt=string.Format("{0:D2}",gd.CurrentLevel+1);
 				GameObject g=GameObject.Find("Num1");
 				exSprite	sp=(exSprite)g.GetComponent(typeof(exSprite));
 				sp.SetSprite(sp.atlas,sp.atlas.GetIndexByName("nums3_"+numt.Substring(0,1)),false);

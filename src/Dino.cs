@@ -332,9 +332,10 @@ public class Dino : SuperObject {
 				ld.CurrentScore=(int)GetScore();
 				//取到得分并计算得到几颗星
 				int curStar=GameStar();
-				// Only the change from this level's previous best star count is added, so
-				// replaying a level never counts the same stars twice.
-				gd.Map[gd.CurrentMap].StarGet+=(curStar-ld.Star);
+				// Only a gain over this level's best star count is added, so replaying a level
+				// never counts the same stars twice, and a worse replay keeps the best.
+				if(curStar>ld.Star)
+					gd.Map[gd.CurrentMap].StarGet+=(curStar-ld.Star);
 				int starcount=gd.Map[0].StarGet+gd.Map[1].StarGet+gd.Map[2].StarGet;
 				
 				//判断是否开启下一关
@@ -361,7 +362,7 @@ public class Dino : SuperObject {
 					}
 					
 				}
-				ld.Star=curStar;
+				if(curStar>ld.Star)ld.Star=curStar;
 
 				// The next level opens only with at least one star, and only while a level index
 				// below 12 remains.

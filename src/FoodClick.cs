@@ -53,7 +53,7 @@ public class FoodClick : MonoBehaviour {
 		{
 			if(gameObject.transform.localScale.x!=1)
 			{
-				GameObject anim=GameObject.Find("FoodAnim");
+				GameObject anim=gameObject;
 				anim.transform.localScale =new Vector3(1,1,1);
 				state=0;
 			}

@@ -18,6 +18,13 @@ public class FoodScr : MonoBehaviour {
 		
 	}
 	
+	// An eaten or lost food leaves Click's event, so it is neither kept alive nor called.
+	void OnDestroy()
+	{
+		if(cks!=null)
+			cks.JointMes-=JointMessage;
+	}
+	
 	// Update is called once per frame
 	void Update () {
 		

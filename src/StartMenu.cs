@@ -413,6 +413,7 @@ public class StartMenu : MonoBehaviour
         {
             gd.EnableSound = 1;
         }
+        DisplaySound();
     }
 
     void DisplayMusic()

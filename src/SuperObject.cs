@@ -25,6 +25,15 @@ public class SuperObject : MonoBehaviour
         cks.JointMes += new Click.JointMessageObj(JointMessage);
     }
 
+    // A destroyed object leaves Click's event, so it is neither kept alive nor called.
+    void OnDestroy()
+    {
+        if (cks != null)
+        {
+            cks.JointMes -= new Click.JointMessageObj(JointMessage);
+        }
+    }
+
 	// Update is called once per frame
 	void Update ()
     {

@@ -78,13 +78,19 @@ public class UnLockMap : MonoBehaviour
         alpha += 0.5f * Time.deltaTime;
         if (alpha < 1)
         {
-            // RGB is always taken from the lock's material, even once the lock is hidden; only
-            // alpha changes.
-            renderer.material.color = new Color(LockObj.renderer.material.color.r, LockObj.renderer.material.color.g, LockObj.renderer.material.color.b, Mathf.Clamp01(alpha));
+            // RGB is taken from the lock's material, even once the lock is hidden; only alpha
+            // changes. Without a lock the colour is left as it is.
+            if (LockObj)
+            {
+                renderer.material.color = new Color(LockObj.renderer.material.color.r, LockObj.renderer.material.color.g, LockObj.renderer.material.color.b, Mathf.Clamp01(alpha));
+            }
         }
         else
         {
-            renderer.material.color = new Color(LockObj.renderer.material.color.r, LockObj.renderer.material.color.g, LockObj.renderer.material.color.b, Mathf.Clamp01(1));
+            if (LockObj)
+            {
+                renderer.material.color = new Color(LockObj.renderer.material.color.r, LockObj.renderer.material.color.g, LockObj.renderer.material.color.b, Mathf.Clamp01(1));
+            }
             Step = 3;
         }
 
@@ -99,7 +105,10 @@ public class UnLockMap : MonoBehaviour
             alpha = 0;
             // The texture is swapped while alpha is 0, so the change is not visible.
             gameObject.renderer.materials[0].mainTexture = txtMap;
-            renderer.material.color = new Color(LockObj.renderer.material.color.r, LockObj.renderer.material.color.g, LockObj.renderer.material.color.b, Mathf.Clamp01(alpha));
+            if (LockObj)
+            {
+                renderer.material.color = new Color(LockObj.renderer.material.color.r, LockObj.renderer.material.color.g, LockObj.renderer.material.color.b, Mathf.Clamp01(alpha));
+            }
 
             Step = 2;
 

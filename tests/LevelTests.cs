@@ -177,6 +177,11 @@ public class LevelTests
             string o = g.Run("wait 0.7");
             Assert.Matches("sound stop scebg[\\s\\S]*scene level", o);
             Assert.Contains("DinoMapData_0_LD_1_Star:int=3", File.ReadAllText(g.Prefs));
+            // A worse replay keeps the level's best stars and the world's count.
+            Assert.Contains("scene sce2", g.Run("wait 2\ntap RetryButton\nwait 0.6"));
+            EndAfter(g, 1321);
+            Assert.Equal(3, ld.Star);
+            Assert.Equal(3, Game.Data.Map[0].StarGet);
         }
     }
 
