@@ -41,24 +41,24 @@ public class LevelMan : MonoBehaviour {
 	}
 	
 	void CallGameAd() {
-		IntPtr methodID_setKeepLightScreen = AndroidJNI.GetMethodID( cls_OurAppNameActivityClass, "StartGameAd", "()V");
+		IntPtr methodID_StartGameAd = AndroidJNI.GetMethodID( cls_OurAppNameActivityClass, "StartGameAd", "()V");
 		// The call is made only when the current activity is the host class. Otherwise nothing
 		// happens.
 		if(AndroidJNI.IsInstanceOf(obj_Activity, cls_OurAppNameActivityClass)) {
 			jvalue[] jarrayValueData = new jvalue[1];
-			AndroidJNI.CallVoidMethod(obj_Activity, methodID_setKeepLightScreen, jarrayValueData);
+			AndroidJNI.CallVoidMethod(obj_Activity, methodID_StartGameAd, jarrayValueData);
 		}
 	}
 	
 	bool ShowRateDlg() {
 		bool bRes = false;
-		IntPtr methodID_setKeepLightScreen = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "StartRateDlg", "(I)Z");
+		IntPtr methodID_StartRateDlg = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "StartRateDlg", "(I)Z");
 		if(AndroidJNI.IsInstanceOf(obj_Activity, cls_OurAppNameActivityClass)) {
 			
 			jvalue[] jarrayValueData = new jvalue[1];
 			// This is the single int argument that the "(I)Z" signature expects.
 			jarrayValueData[0].i = 10000;
-			bRes = AndroidJNI.CallBooleanMethod(obj_Activity, methodID_setKeepLightScreen, jarrayValueData);
+			bRes = AndroidJNI.CallBooleanMethod(obj_Activity, methodID_StartRateDlg, jarrayValueData);
 		}
 		
 		return bRes;

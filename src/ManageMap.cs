@@ -85,19 +85,19 @@ public class ManageMap : MonoBehaviour {
 	}
 	
 	void CallAdDisplay(int pos) {
-		IntPtr methodID_setKeepLightScreen = AndroidJNI.GetMethodID( cls_OurAppNameActivityClass, "StartAd", "(I)V");
+		IntPtr methodID_StartAd = AndroidJNI.GetMethodID( cls_OurAppNameActivityClass, "StartAd", "(I)V");
 		if(AndroidJNI.IsInstanceOf(obj_Activity, cls_OurAppNameActivityClass)) {
 			jvalue[] jarrayValueData = new jvalue[1];
 			jarrayValueData[0].i = pos;
-			AndroidJNI.CallVoidMethod(obj_Activity, methodID_setKeepLightScreen, jarrayValueData);
+			AndroidJNI.CallVoidMethod(obj_Activity, methodID_StartAd, jarrayValueData);
 		}
 	}
 	
 	void CallAdClose() {
-		IntPtr methodID_setKeepLightScreen = AndroidJNI.GetMethodID( cls_OurAppNameActivityClass, "EndAd", "()V");
+		IntPtr methodID_EndAd = AndroidJNI.GetMethodID( cls_OurAppNameActivityClass, "EndAd", "()V");
 		if(AndroidJNI.IsInstanceOf(obj_Activity, cls_OurAppNameActivityClass)) {
 			jvalue[] jarrayValueData = new jvalue[1];
-			AndroidJNI.CallVoidMethod(obj_Activity, methodID_setKeepLightScreen, jarrayValueData);
+			AndroidJNI.CallVoidMethod(obj_Activity, methodID_EndAd, jarrayValueData);
 		}
 	}
 	void DisplayMap() {

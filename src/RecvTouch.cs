@@ -56,7 +56,7 @@ public class RecvTouch : MonoBehaviour {
     }
     void CallAdDisplay(int pos)
     {
-        IntPtr method_ShowMessage = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "StartAd", "(I)V");
+        IntPtr method_StartAd = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "StartAd", "(I)V");
         // StartAd is only called when the activity is an instance of the looked-up class.
         if (AndroidJNI.IsInstanceOf(obj_Activity, cls_OurAppNameActivityClass) == false)
         {
@@ -69,13 +69,13 @@ public class RecvTouch : MonoBehaviour {
             // The int goes in the i field to match the (I)V signature.
             jnis[0].i = pos;
 
-            AndroidJNI.CallVoidMethod(obj_Activity, method_ShowMessage,jnis);
+            AndroidJNI.CallVoidMethod(obj_Activity, method_StartAd,jnis);
 
         }
     }
     void CallAdClose()
     {
-        IntPtr method_ShowMessage = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "EndAd", "()V");
+        IntPtr method_EndAd = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "EndAd", "()V");
 
         if (AndroidJNI.IsInstanceOf(obj_Activity, cls_OurAppNameActivityClass) == false)
         {
@@ -85,7 +85,7 @@ public class RecvTouch : MonoBehaviour {
         {
             
             jvalue[] jnis = new jvalue[1];
-            AndroidJNI.CallVoidMethod(obj_Activity, method_ShowMessage,jnis);
+            AndroidJNI.CallVoidMethod(obj_Activity, method_EndAd,jnis);
 
         }
     }
@@ -134,9 +134,9 @@ public class RecvTouch : MonoBehaviour {
         {
             // Message 1 is sent on every frame the button is held. Message 100 is sent on the
             // release frame.
-            Ray RRR = camgo.camera.ScreenPointToRay(Input.mousePosition);
+            Ray ray = camgo.camera.ScreenPointToRay(Input.mousePosition);
             // The mask 1<<8 hits only objects on layer 8.
-            Physics.Raycast(RRR, out hitt, float.PositiveInfinity, 1<<8);
+            Physics.Raycast(ray, out hitt, float.PositiveInfinity, 1<<8);
             if (null != hitt.transform)
             {
                 OnJointMes(hitt.transform.gameObject,1,hitt.point);
@@ -151,8 +151,8 @@ public class RecvTouch : MonoBehaviour {
         //手指抬起
         else if (Input.GetMouseButtonUp(0))
         {
-            Ray satarDaizhuRay = camgo.camera.ScreenPointToRay(Input.mousePosition);
-            Physics.Raycast(satarDaizhuRay, out hitt, float.PositiveInfinity, 1 << 8);
+            Ray ray = camgo.camera.ScreenPointToRay(Input.mousePosition);
+            Physics.Raycast(ray, out hitt, float.PositiveInfinity, 1 << 8);
             // A click is sent only when the release is over a layer-8 object.
             if (null !=  hitt.transform)
             {

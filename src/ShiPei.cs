@@ -15,14 +15,14 @@ public class ShiPei : MonoBehaviour {
         float sh = 854;
         float phww = sh * c.aspect;
 
-        exSprite HHH = (exSprite)GetComponent(typeof(exSprite));
+        exSprite sprite = (exSprite)GetComponent(typeof(exSprite));
 
-        print("aspect=" + c.aspect + " Pic width=" + HHH.width + " phone wid=" + phww);
+        print("aspect=" + c.aspect + " Pic width=" + sprite.width + " phone wid=" + phww);
         // The sprite is only ever widened to fill the screen, never narrowed.
-        if (HHH.width<phww)
+        if (sprite.width<phww)
         {
-            HHH.customSize = true;
-            HHH.width = phww;
+            sprite.customSize = true;
+            sprite.width = phww;
         }
     }
 

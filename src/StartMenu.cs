@@ -104,48 +104,48 @@ public class StartMenu : MonoBehaviour
 
     void CallAdClose()
     {
-        System.IntPtr method_StartAd = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "EndAd", "()V");
+        System.IntPtr method_EndAd = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "EndAd", "()V");
         if (AndroidJNI.IsInstanceOf(obj_Activity, cls_OurAppNameActivityClass))
         {
 
             jvalue[] args = new jvalue[1];
-            AndroidJNI.CallVoidMethod(obj_Activity, method_StartAd, args);
+            AndroidJNI.CallVoidMethod(obj_Activity, method_EndAd, args);
         }
     }
 
 
     void CallMoreActivity()
     {
-        System.IntPtr method_StartAd = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "gaShowMoreGame", "()V");
+        System.IntPtr method_gaShowMoreGame = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "gaShowMoreGame", "()V");
         if (AndroidJNI.IsInstanceOf(obj_Activity, cls_OurAppNameActivityClass))
         {
 
             jvalue[] args = new jvalue[1];
-            AndroidJNI.CallVoidMethod(obj_Activity, method_StartAd, args);
+            AndroidJNI.CallVoidMethod(obj_Activity, method_gaShowMoreGame, args);
         }
     }
 
 
     void CallAdSplash()
     {
-        System.IntPtr method_StartAd = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "adsplashActivty", "()V");
+        System.IntPtr method_adsplashActivty = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "adsplashActivty", "()V");
         if (AndroidJNI.IsInstanceOf(obj_Activity, cls_OurAppNameActivityClass))
         {
 
             jvalue[] args = new jvalue[1];
-            AndroidJNI.CallVoidMethod(obj_Activity, method_StartAd, args);
+            AndroidJNI.CallVoidMethod(obj_Activity, method_adsplashActivty, args);
         }
     }
 
 
     public void CallShareApp()
     {
-        System.IntPtr method_StartAd = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "ShareApp", "()V");
+        System.IntPtr method_ShareApp = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "ShareApp", "()V");
         if (AndroidJNI.IsInstanceOf(obj_Activity, cls_OurAppNameActivityClass))
         {
 
             jvalue[] args = new jvalue[1];
-            AndroidJNI.CallVoidMethod(obj_Activity, method_StartAd, args);
+            AndroidJNI.CallVoidMethod(obj_Activity, method_ShareApp, args);
         }
     }
     
