@@ -27,8 +27,8 @@ public static partial class Scenes
         piece.RecvOjbArray[0] = go;
         piece.RecvMesidArray[0] = 100;
         relays.CopyTo(piece.MesArray, 0);
-        if (piece is Plate) ((Plate)(object)piece).particle = bomb;
-        if (piece is Shpere) ((Shpere)(object)piece).particle = bomb;
+        if (piece is Plate plate) plate.particle = bomb;
+        if (piece is Shpere sphere) sphere.particle = bomb;
         return piece;
     }
 

@@ -53,8 +53,7 @@ public class FoodClick : MonoBehaviour {
 		{
 			if(gameObject.transform.localScale.x!=1)
 			{
-				GameObject anim=gameObject;
-				anim.transform.localScale =new Vector3(1,1,1);
+				gameObject.transform.localScale =new Vector3(1,1,1);
 				state=0;
 			}
 			

@@ -121,13 +121,13 @@ public class Intro : MonoBehaviour
 			}
 			else
 			{
-				if(ManBg.transform.position.x > (int)(-600))
+				if(ManBg.transform.position.x > -600)
 				{
 					ManBg.transform.Translate((-1.0f)*Time.deltaTime*600,0,0);
 				}
 				else
 				{
-					ManBg.transform.position = new Vector3((int)(-600),ManBg.transform.position.y,ManBg.transform.position.z);
+					ManBg.transform.position = new Vector3(-600,ManBg.transform.position.y,ManBg.transform.position.z);
 					currentstate = 2;
 				}
 			}
@@ -141,9 +141,9 @@ public class Intro : MonoBehaviour
 		
 		if(null != hitt.transform)
 		{
-			if((hitt.transform).gameObject.name == "ButtonNext")
+			if(hitt.transform.gameObject.name == "ButtonNext")
 			{
-				exSprite sprite = (exSprite)(hitt.transform).gameObject.GetComponent(typeof(exSprite));
+				exSprite sprite = (exSprite)hitt.transform.gameObject.GetComponent(typeof(exSprite));
 				
 				int index = sprite.atlas.GetIndexByName("com_btn_next_down");
 				
@@ -162,9 +162,9 @@ public class Intro : MonoBehaviour
 					sprite.SetSprite(sprite.atlas,index1,false);
 				}
 			}
-			else if((hitt.transform).gameObject.name == "ButtonSkip")
+			else if(hitt.transform.gameObject.name == "ButtonSkip")
 			{
-				exSprite sprite = (exSprite)(hitt.transform).gameObject.GetComponent(typeof(exSprite));
+				exSprite sprite = (exSprite)hitt.transform.gameObject.GetComponent(typeof(exSprite));
 				
 				int index = sprite.atlas.GetIndexByName("com_btn_skip_down");
 				
@@ -211,11 +211,11 @@ public class Intro : MonoBehaviour
 	{
 		if(null != hitt.transform)
 		{
-			if((hitt.transform).gameObject.name == "ButtonNext")
+			if(hitt.transform.gameObject.name == "ButtonNext")
 			{
 				if(currentstate == 0)
 				{
-					exSprite sprite = (exSprite)(hitt.transform).gameObject.GetComponent(typeof(exSprite));
+					exSprite sprite = (exSprite)hitt.transform.gameObject.GetComponent(typeof(exSprite));
 				
 					int index = sprite.atlas.GetIndexByName("com_btn_next_up");
 				
@@ -236,7 +236,7 @@ public class Intro : MonoBehaviour
 					sps.StartFade();
 				}
 			}
-			else if((hitt.transform).gameObject.name == "ButtonSkip")
+			else if(hitt.transform.gameObject.name == "ButtonSkip")
 			{
 				sd.StopPlay("start");
 				

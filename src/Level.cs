@@ -247,9 +247,9 @@ public class Level : MonoBehaviour
 			
 			if(null != hitt.transform)
 			{
-				if((hitt.transform).gameObject.name == "RetryButton")
+				if(hitt.transform.gameObject.name == "RetryButton")
 				{
-					exSprite sprite = (exSprite)(hitt.transform).gameObject.GetComponent(typeof(exSprite));
+					exSprite sprite = (exSprite)hitt.transform.gameObject.GetComponent(typeof(exSprite));
 					sprite.SetSprite(sprite.atlas,sprite.atlas.GetIndexByName("lcf_btn_retry_down"),false);
 					
 					sd.StopPlay("start");
@@ -257,7 +257,7 @@ public class Level : MonoBehaviour
 					sps.levelToLoad = ld.LevelName;
 					sps.StartFade();
 				}
-				else if((hitt.transform).gameObject.name == "NextButton")
+				else if(hitt.transform.gameObject.name == "NextButton")
 				{
 					if(GetUnlockMap() > 0)
 					{
@@ -270,7 +270,7 @@ public class Level : MonoBehaviour
 					{
 						sd.StopPlay("start");
 						
-						exSprite sprite = (exSprite)(hitt.transform).gameObject.GetComponent(typeof(exSprite));
+						exSprite sprite = (exSprite)hitt.transform.gameObject.GetComponent(typeof(exSprite));
 						sprite.SetSprite(sprite.atlas,sprite.atlas.GetIndexByName("lcf_btn_next_down"),false);
 					
 						ManageData.LevlelData nextld = gd.Map[gd.CurrentMap].LD[gd.CurrentLevel+1];
@@ -281,15 +281,13 @@ public class Level : MonoBehaviour
 					}
 					else
 					{
-						exSprite sprite = (exSprite)(hitt.transform).gameObject.GetComponent(typeof(exSprite));
+						exSprite sprite = (exSprite)hitt.transform.gameObject.GetComponent(typeof(exSprite));
 						sprite.SetSprite(sprite.atlas,sprite.atlas.GetIndexByName("lcf_btn_next_down"),false);
 						
 						if(gd.CurrentMap <= 1)
 						{
 							gd.CurrentMap++;
 							gd.CurrentLevel = 0;
-					
-							ManageData.LevlelData nextld = gd.Map[gd.CurrentMap].LD[gd.CurrentLevel];
 						
 							Application.LoadLevel("biglevel");
 						}
@@ -299,7 +297,7 @@ public class Level : MonoBehaviour
 						}
 					}
 				}
-				else if((hitt.transform).gameObject.name == "LevMenu")
+				else if(hitt.transform.gameObject.name == "LevMenu")
 				{
 					bool brate = false;
 					
@@ -322,13 +320,13 @@ public class Level : MonoBehaviour
 					
 						gd.RateCount++;
 					
-						exSprite sprite = (exSprite)(hitt.transform).gameObject.GetComponent(typeof(exSprite));
+						exSprite sprite = (exSprite)hitt.transform.gameObject.GetComponent(typeof(exSprite));
 						sprite.SetSprite(sprite.atlas,sprite.atlas.GetIndexByName("lcf_btn_menu_up"),false);
 					}
 					
 					if(!brate)
 					{
-						exSprite sprite = (exSprite)(hitt.transform).gameObject.GetComponent(typeof(exSprite));
+						exSprite sprite = (exSprite)hitt.transform.gameObject.GetComponent(typeof(exSprite));
 						sprite.SetSprite(sprite.atlas,sprite.atlas.GetIndexByName("lcf_btn_menu_down"),false);
 					
 						Application.LoadLevel("smalllevel");

@@ -159,8 +159,6 @@ public class ManageData : MonoBehaviour {
 			PlayerPrefs.SetInt("DinoMapData_"+i+"_StarTotal", Map[i].StarTotal);
 			PlayerPrefs.SetInt("DinoMapData_"+i+"_MapState", Map[i].MapState);
 			for(int j = 0; j< 12;j++) {
-				
-				LevlelData ld = Map[i].LD[j];
 				iStarMap += Map[i].LD[j].Star;
 				PlayerPrefs.SetInt("DinoMapData_"+i+"_LD_"+j+"_Type",Map[i].LD[j].Type);	
 				PlayerPrefs.SetInt("DinoMapData_"+i+"_LD_"+j+"_Star",Map[i].LD[j].Star);	

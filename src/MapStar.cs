@@ -58,12 +58,7 @@ public class MapStar : MonoBehaviour {
 	}
 	
 	void DisplayStar() {
-		int Tem = gd.CurrentMap;	
-		NowMap = Tem;
-			
-		if(Tem > 3) {
-			Tem = 2;
-		}
+		NowMap = gd.CurrentMap;
 		
 		// The overall count comes from the saved StarGet of each world. D3 turns 45 into "045".
 		int StarGot = gd.Map[0].StarGet+gd.Map[1].StarGet+gd.Map[2].StarGet;

@@ -59,7 +59,7 @@ public class SelClick : MonoBehaviour {
 
         pb = GameObject.Find("Particle System Right B2");
         pe = (ParticleEmitter)pb.GetComponent(typeof(ParticleEmitter));
-        pe.emit = true;;
+        pe.emit = true;
 
         pb = GameObject.Find("Particle System Right B1");
         pe = (ParticleEmitter)pb.GetComponent(typeof(ParticleEmitter));

@@ -400,10 +400,6 @@ public class StartMenu : MonoBehaviour
 
     void DealSound()
     {
-        GameObject ob = GameObject.Find("SoundButton");
-
-        exSprite sp = (exSprite)ob.GetComponent(typeof(exSprite));
-
         // Any value other than 1 becomes 1, so the flag settles at 0 or 1.
         if (gd.EnableSound == 1)
         {

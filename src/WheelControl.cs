@@ -3,9 +3,6 @@ using UnityEngine;
 public class WheelControl : MonoBehaviour
 {
 
-    public WheelControl()
-    {
-    }
     public void Awake()
     {
         WheelCollider wheel = (WheelCollider)GetComponent(typeof(WheelCollider));

@@ -152,7 +152,7 @@ public class MenuTests
             g.Run("wait 1.1");
             Assert.False(sd.isPlaying("button"));
             Assert.True(sd.isPlaying("fall2"));
-            string o = g.Run("wait 0.1");
+            g.Run("wait 0.1");
             sd.StopPlay("fall2");
             Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(g.Log, "sound stop fall2").Count);
             Assert.False(sd.isPlaying("fall2"));
