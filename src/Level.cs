@@ -346,7 +346,7 @@ public class Level : MonoBehaviour
 			}
 		}
 		
-		return (-1);
+		return -1;
 	}
 	
 	void DisplayPanel()

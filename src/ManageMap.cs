@@ -177,7 +177,7 @@ public class ManageMap : MonoBehaviour {
 		
 		if(Input.GetMouseButton(0)) {
 			DealMouseDown();
-		} else if(!(bMove)){
+		} else if(!bMove){
 			  if(Input.GetMouseButtonUp(0)) {
 				 DealMouseUp();			  	
 			  }
@@ -185,7 +185,7 @@ public class ManageMap : MonoBehaviour {
 
 	    if(Input.touchCount > 0) {
 			if(Input.GetTouch(0).phase == TouchPhase.Moved) {
-				if(!(bMove)) {
+				if(!bMove) {
 					// A horizontal move under 5 pixels before dragging starts still counts as a
 					// press, not a swipe.
 					if(Mathf.Abs(Input.GetTouch(0).deltaPosition.x) < 5.0f) {
@@ -212,7 +212,7 @@ public class ManageMap : MonoBehaviour {
 					mpob.transform.Translate(Input.GetTouch(0).deltaPosition.x,0f,0f);
 				}	 				
 		   } else if (Input.GetTouch(0).phase == TouchPhase.Ended) {
-				if(!(bMove)) {
+				if(!bMove) {
 				 DealMouseUp();
 				 return;	
 				}
