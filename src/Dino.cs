@@ -335,7 +335,10 @@ public class Dino : SuperObject {
 				// Only a gain over this level's best star count is added, so replaying a level
 				// never counts the same stars twice, and a worse replay keeps the best.
 				if(curStar>ld.Star)
+				{
 					gd.Map[gd.CurrentMap].StarGet+=(curStar-ld.Star);
+					ld.Star=curStar;
+				}
 				int starcount=gd.Map[0].StarGet+gd.Map[1].StarGet+gd.Map[2].StarGet;
 				
 				//判断是否开启下一关
@@ -362,7 +365,6 @@ public class Dino : SuperObject {
 					}
 					
 				}
-				if(curStar>ld.Star)ld.Star=curStar;
 
 				// The next level opens only with at least one star, and only while a level index
 				// below 12 remains.

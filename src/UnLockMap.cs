@@ -105,15 +105,12 @@ public class UnLockMap : MonoBehaviour
             alpha = 0;
             // The texture is swapped while alpha is 0, so the change is not visible.
             gameObject.renderer.materials[0].mainTexture = txtMap;
-            if (LockObj)
-            {
-                renderer.material.color = new Color(LockObj.renderer.material.color.r, LockObj.renderer.material.color.g, LockObj.renderer.material.color.b, Mathf.Clamp01(alpha));
-            }
 
             Step = 2;
 
             if (LockObj)
             {
+                renderer.material.color = new Color(LockObj.renderer.material.color.r, LockObj.renderer.material.color.g, LockObj.renderer.material.color.b, Mathf.Clamp01(alpha));
                 LockObj.active = false;
             }
         }
